@@ -631,9 +631,10 @@ public class CGame
             UpdateRegimeSupport(-nTotalRegimeAttack);
 
             // Sum other stats have in the cards
-            mnDeltaCasualties += (pRebelCard != null ? pRebelCard.mpCardInfo.Casualties : 0) + (pRegimeCard != null ? pRegimeCard.mpCardInfo.Casualties : 0);
+            int nCasualties = (pRebelCard != null ? pRebelCard.mpCardInfo.Casualties : 0) + (pRegimeCard != null ? pRegimeCard.mpCardInfo.Casualties : 0);
+            mnDeltaCasualties += nCasualties;
             mnDisasterChance += (pRebelCard != null ? pRebelCard.mpCardInfo.Disaster : 0) + (pRegimeCard != null ? pRegimeCard.mpCardInfo.Disaster : 0);
-            Casualties += mnDeltaCasualties;
+            Casualties += nCasualties;
 
             if (nTotalRebelAttack > 0)
             {

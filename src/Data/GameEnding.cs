@@ -1,0 +1,9 @@
+/*
+ * An ending of the war.
+ */
+public class GameEnding
+{
+    public string Name;
+    public string Text;
+    public string ImagePath;
+}

@@ -1,0 +1,11 @@
+/*
+ * The states of the game.
+ */
+public enum EGameState
+{
+    ETitleScreen,
+    EPoliticalPhase,
+    EMilitaryPhase,
+    EPeacePhase,
+    EOutcomePhase
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Collider (the Unity engine): what a ray hit.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+    }
+}
