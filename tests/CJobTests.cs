@@ -201,11 +201,13 @@ public class CJobTests : CHostTest
 		Run("click continueEventButton");
 		Assert.False(CUIManager.IsActiveOverlay("EventOverlay"));
 
-		Run("click showEndPhaseorConfirmButton", "wait 5", "click showEndPhaseorConfirmButton", "click acceptButton", "show");
+		Run("click showEndPhaseorConfirmButton", "wait 5", "click showEndPhaseorConfirmButton");
+		int nBonusAttack = Game.mpRebels.mnBonusAttack;
+		Run("click acceptButton", "show");
 		Assert.Equal(Data.WarEvents[2].Name, Text("eventName"));
 		Assert.True(CUIManager.IsActiveOverlay("EventOverlay"));
 		CMilitaryCard pCard = Card<CMilitaryCard>("deckActionContainer01");
-		Assert.Equal(pCard.mpCardInfo.Damage + Data.WarEvents[2].Value, pCard.mnAttack);
+		Assert.Equal(pCard.mpCardInfo.Damage + nBonusAttack + Data.WarEvents[2].Value, pCard.mnAttack);
 	}
 
 	[Fact]
