@@ -997,9 +997,9 @@ public class CGame
             addstuff = 1;
 
         if (addstuff > 0)
-            mcFlux = "Lost";
-        else
             mcFlux = "Gained";
+        else
+            mcFlux = "Lost";
 
         nValue *= addstuff;
 

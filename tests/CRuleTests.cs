@@ -24,7 +24,7 @@ public class CRuleTests : CHostTest
 		Assert.Equal(-3, Game.mpRebels.mnBonusDefence);
 		Assert.Equal(-3, Game.mpRegime.mnBonusDefence);
 		Assert.Equal("Both", Game.mcTarget);
-		Assert.Equal("Gained", Game.mcFlux);
+		Assert.Equal("Lost", Game.mcFlux);
 
 		Game.AddCombatStats("card", "rebels", 1);
 		Game.AddCombatStats("hand", "player", 2);
