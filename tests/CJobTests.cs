@@ -288,7 +288,10 @@ public class CJobTests : CHostTest
 		Assert.False(CUIManager.IsActiveOverlay("QuitMenuOverlay"));
 		Assert.True(CUIManager.IsActiveScreen("PoliticalPhaseScreen"));
 
-		Run("press exitButtonPoliticalPhase", "press quitButton");
+		Run("click showEndPhaseorConfirmButton", "wait 5", "click showEndPhaseorConfirmButton", "click acceptButton");
+		Run("press exitButtonMilitaryPhase");
+		Assert.True(CUIManager.IsActiveOverlay("QuitMenuOverlay"));
+		Run("press quitButton");
 		Assert.True(CUIManager.IsActiveScreen("TitleScreen"));
 		Assert.False(Game.IsGameInitialized);
 
