@@ -6,7 +6,7 @@ using UnityEngine;
 
 /**
  *	The example host: plays the part of the Unity player. It registers the prefabs, as Unity's
- *	asset database would hold them, creates the start object and runs one frame after each move.
+ *	asset database would hold them, creates the start object and runs two frames after each move.
  */
 public class CExampleHost
 {
@@ -29,7 +29,7 @@ public class CExampleHost
 		Register("OutcomeScreen", typeof(COutcomeScreen));
 		Register("SummaryOverlay", typeof(CSummeryOverlay));
 		Register("EventOverlay", typeof(CEventOverlay));
-		Register("QuitMenuOverlay", typeof(CQuitMenuGameOverlay));
+		Register("QuitMenuOverlay", typeof(CQuitMenuGameOverlay), false, "quitButton", "rejectButton");
 		Register("Components/smallPoliticalActionRebel", typeof(DragDropItem));
 		Register("Components/smallMilitaryActionRebel", typeof(DragDropItem));
 		Register("Components/smallPoliticalActionRegime");
@@ -39,7 +39,7 @@ public class CExampleHost
 		EngineLoop.RunFrame();
 	}
 
-	private static void Register(string sPath, Type pScript = null, bool bActionsLabel = false)
+	private static void Register(string sPath, Type pScript = null, bool bActionsLabel = false, params string[] aButtons)
 	{
 		GameObject pPrefab = new GameObject(sPath.Substring(sPath.LastIndexOf('/') + 1));
 		if (bActionsLabel)
@@ -49,13 +49,16 @@ public class CExampleHost
 			pLabel.AddComponent<UILabel>().text = "Actions";
 			pLabel.transform.parent = pPrefab.transform;
 		}
+		// the buttons that its script does not look up
+		foreach (string sButton in aButtons)
+			new GameObject(sButton).transform.parent = pPrefab.transform;
 		Resources.Register(sPath, pPrefab);
 		if (pScript != null)
 			pPrefab.AddComponent(pScript);
 	}
 
 	/**
-	 *	Runs one move, then a frame
+	 *	Runs one move, then two frames
 	 *
 	 *	@return	false once the run has ended
 	 */
@@ -73,7 +76,7 @@ public class CExampleHost
 		switch (sMove)
 		{
 		case "click":
-			Input.pointer = GameObject.Find(aWords[1]);
+			Input.pointer = Shown(aWords[1]);
 			foreach (GameObject pObject in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 			{
 				if (pObject && pObject.activeInHierarchy)
@@ -81,7 +84,7 @@ public class CExampleHost
 			}
 			break;
 		case "press":
-			Input.pointer = GameObject.Find(aWords[1]);
+			Input.pointer = Shown(aWords[1]);
 			Input.buttonHeld = true;
 			EngineLoop.RunFrame();
 			Input.buttonHeld = false;
@@ -105,9 +108,21 @@ public class CExampleHost
 			return true;
 		}
 
-		if (!Application.quitRequested)
+		// the frame of the move, then one in which what it opened sets itself up, as a player sees it
+		for (int i = 0; i < 2 && !Application.quitRequested; i++)
 			EngineLoop.RunFrame();
 		return !Application.quitRequested;
+	}
+
+	// the shown object of that name (FindObjectsOfType gives only those), else the one GameObject.Find gives
+	private static GameObject Shown(string sName)
+	{
+		foreach (GameObject pObject in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			if (pObject.name == sName)
+				return pObject;
+		}
+		return GameObject.Find(sName);
 	}
 
 	// the card in slot FROM, or the card FROM, is pressed, carried over TO and released there

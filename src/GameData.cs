@@ -218,6 +218,8 @@ public class CGame
             mpRegime = new CFaction("Regime");
 
             Casualties = CStatsParser.LoadedGameData.Casualties;
+            mnDeltaCasualties = 0;
+            mnOutcomeChaos = mnOutcomeBreakup = mnOutcomeSectarian = mnOutcomeIslamic = mnOutcomeRegional = 0;
 
             mWeek = 0;
             mpRebels.mnSupport = CStatsParser.LoadedGameData.FSASupport;

@@ -75,6 +75,9 @@ public class CHostTest
 	protected void ToWeekTwo()
 	{
 		ToMilitaryPhase();
-		Run("click showEndPhaseorConfirmButton", "wait 7", "click showEndPhaseorConfirmButton", "click acceptButton");
+		Run("click showEndPhaseorConfirmButton", "wait 7", "click showEndPhaseorConfirmButton");
+		// the regime so far ahead that week 2 brings no peace event
+		Game.CurrentSASupport = CGame.TotalSupport;
+		Run("click acceptButton");
 	}
 }

@@ -214,10 +214,15 @@ public class CJobTests : CHostTest
 	public void PeaceOfferCanBeRejectedOrAccepted()
 	{
 		ToWeekTwo();
+		// accept on a plain event, like continue on a peace offer, is a harmless mistake
+		Run("click acceptButton");
+		Assert.True(CUIManager.IsActiveOverlay("EventOverlay"));
 		Run("click continueEventButton");
-		Game.mCurrentEvent = Data.PoliticalEvents.First(e => e.SubType == "offer");
+		GameEvent pOffer = Data.PoliticalEvents.First(e => e.SubType == "offer");
+		Game.mCurrentEvent = pOffer;
 		CUIManager.ShowOverlay("EventOverlay");
-		Run("show");
+		Run("show", "click continueEventButton");
+		Assert.True(CUIManager.IsActiveOverlay("EventOverlay"));
 		Transform pButtons = CUIManager.GetOverlay("EventOverlay").transform.FindChild("UI Panel").FindChild("Anchor - Center");
 		Assert.True(pButtons.FindChild("acceptButton").gameObject.active);
 		Assert.False(pButtons.FindChild("continueEventButton").gameObject.active);
@@ -232,6 +237,17 @@ public class CJobTests : CHostTest
 		Assert.True(CUIManager.IsActiveScreen("EndingScreen"));
 		Assert.Equal(Data.Endings[2].Name, Text("titleLabel"));
 		Assert.Same(Data.EndingEffects[2], Game.mpEndingEffect);
+
+		// a reject that leaves the rebels without support is their defeat
+		Run("click scrollForwardEndingButton", "click exitButton");
+		ToWeekTwo();
+		Run("click continueEventButton");
+		Game.mCurrentEvent = pOffer;
+		Game.CurrentFSASupport = pOffer.Value;
+		CUIManager.ShowOverlay("EventOverlay");
+		Run("show", "click rejectButton", "show");
+		Assert.True(CUIManager.IsActiveScreen("EndingScreen"));
+		Assert.Equal(Data.Endings[1].Name, Text("titleLabel"));
 	}
 
 	[Fact]
@@ -253,7 +269,10 @@ public class CJobTests : CHostTest
 	[Fact]
 	public void OutcomesPageToTheEndAndBackToTheTitle()
 	{
-		NewGame();
+		ToMilitaryPhase();
+		Run("drag deckActionContainer01 rebelActionContainer01");
+		SetMilitaryCard("rebelActionContainer01", "G", 0, 0, 0, 10);
+		Run("click showEndPhaseorConfirmButton", "wait 7");
 		Game.mnOutcomeChaos = Game.mnOutcomeBreakup = Game.mnOutcomeSectarian = Game.mnOutcomeIslamic = Game.mnOutcomeRegional = 100;
 		Game.AddCombatStats("support", "rebels", 1000, "-");
 		Run("click scrollForwardEndingButton", "click scrollBackwardButton");
@@ -273,12 +292,16 @@ public class CJobTests : CHostTest
 		Assert.False(Game.IsGameInitialized);
 		Run("click playButton");
 		Assert.Equal(Data.FSASupport, Game.CurrentFSASupport);
+		Assert.Equal(0, Game.DeltaCasualties);
+		Assert.Equal(0, Game.mnOutcomeChaos + Game.mnOutcomeBreakup + Game.mnOutcomeSectarian + Game.mnOutcomeIslamic + Game.mnOutcomeRegional);
 	}
 
 	[Fact]
 	public void QuitMenuGoesBackToTheTitleOrQuits()
 	{
-		NewGame();
+		// in week 2, when the event overlay holds a hidden rejectButton too
+		ToWeekTwo();
+		Run("click continueEventButton");
 		Run("press exitButtonPoliticalPhase");
 		Transform pTexts = CUIManager.GetOverlay("QuitMenuOverlay").transform.FindChild("UI Panel").FindChild("Anchor - Center");
 		Assert.True(pTexts.FindChild("quitMenuText").gameObject.active);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics (the Unity engine): a ray hits the object under the pointer.
+// Stand-in for UnityEngine.Physics (the Unity engine): a ray hits the object under the pointer, if it is shown.
 namespace UnityEngine
 {
     public static class Physics
@@ -6,7 +6,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
-            if (!Input.pointer)
+            if (!Input.pointer || !Input.pointer.activeInHierarchy)
                 return false;
             hitInfo.collider = new Collider();
             hitInfo.collider.gameObject = Input.pointer;

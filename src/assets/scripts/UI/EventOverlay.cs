@@ -142,7 +142,7 @@ public class CEventOverlay : CGameScreen
 
                 case "rejectButton":
                     
-                    mpGame.CurrentFSASupport -= mCurrentEvent.Value;
+                    mpGame.AddCombatStats("support", "rebels", mCurrentEvent.Value, "-");
                     CUIManager.HideOverlay("EventOverlay");
                     break;
 
