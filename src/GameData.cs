@@ -669,7 +669,7 @@ public class CGame
         mnDeltaSupport += deltaSupport;
         CurrentFSASupport += deltaSupport;
 
-        if (CurrentFSASupport <= 0)
+        if (CurrentFSASupport <= 0 && meGameState != EGameState.EPeacePhase)
         {
             //We have lost
             mpEnding = CStatsParser.LoadedGameData.Endings[1];
@@ -686,7 +686,7 @@ public class CGame
     {
         CurrentSASupport += deltaSupport;
 
-        if (CurrentSASupport <= 0)
+        if (CurrentSASupport <= 0 && meGameState != EGameState.EPeacePhase)
         {
             //The regime has lost
             mpEnding = CStatsParser.LoadedGameData.Endings[0];
@@ -778,6 +778,8 @@ public class CGame
     // initializes the military phase cards.
     private void SetupUsableFSAMilitaryCards(int numberOfCards)
     {
+        // one generator a draw: new ones made in the same clock tick give the same numbers
+        System.Random pCardPicker = new System.Random();
         GameData gameData = CStatsParser.LoadedGameData;
 
         List<MilitaryCardInfo> tempUsableCards = new List<MilitaryCardInfo>();
@@ -810,7 +812,6 @@ public class CGame
         // Add other cards are random
         for (int i = mUsableFSAMilitaryCards.Count; i < numberOfCards; i++)
         {
-            System.Random pCardPicker = new System.Random();
             int nRandNum = pCardPicker.Next(tempUsableCards.Count);
 
             if (nRandNum < tempUsablesNumberAppearing.Count)
@@ -834,6 +835,7 @@ public class CGame
 
     private void SetupUsableSAMilitaryCards(int numberOfCards)
     {
+        System.Random pCardPicker = new System.Random();
         GameData gameData = CStatsParser.LoadedGameData;
 
         List<MilitaryCardInfo> tempUsableCards = new List<MilitaryCardInfo>();
@@ -865,10 +867,10 @@ public class CGame
         {
             for (int i = 0, max = mpRebels.mlBonusCards.Count; i < max; i++)
             {
-                if (CStatsParser.LoadedGameData.FSAMilitaryCards[mpRebels.mlBonusCards[i]].Type == "AA")
+                if (CStatsParser.LoadedGameData.FSAMilitaryCards[mpRebels.mlBonusCards[i]].Type == "AA" &&
+                    tempUsablesAirIndex.Count > 0)
                 {
                     //get a random air unit
-                    System.Random pCardPicker = new System.Random();
                     int nRandNum = pCardPicker.Next(tempUsablesAirIndex.Count);
 
                     int nCardIndex = tempUsablesAirIndex[nRandNum];
@@ -884,6 +886,10 @@ public class CGame
                         tempUsablesNumberAppearing.RemoveAt(nCardIndex);
                         tempUsableCards.RemoveAt(nCardIndex);
                         tempUsablesAirIndex.RemoveAt(nRandNum);
+
+                        // the cards after it have moved down one place
+                        for (int j = 0; j < tempUsablesAirIndex.Count; j++)
+                            if (tempUsablesAirIndex[j] > nCardIndex) tempUsablesAirIndex[j]--;
                     }
                 }
             }
@@ -892,7 +898,6 @@ public class CGame
         // Now we only add cards randomly from the rest of the list that we dont have reached
         for (int i = mUsableSAMilitaryCards.Count; i < numberOfCards; i++)
         {
-            System.Random pCardPicker = new System.Random();
             int nRandNum = pCardPicker.Next(tempUsableCards.Count);
 
             tempUsablesNumberAppearing[nRandNum]--;
@@ -912,6 +917,7 @@ public class CGame
 
     private void SetupUsableFSAPoliticalCards()
     {
+        System.Random pCardPicker = new System.Random();
         GameData gameData = CStatsParser.LoadedGameData;
 
         // The very first card is a starting card
@@ -929,7 +935,6 @@ public class CGame
 
         for (int i = 0; i < mnNumberOfPlayerCardsMilitaryPhase / 2; i++)
         {
-            System.Random pCardPicker = new System.Random();
             int nRandNum = pCardPicker.Next(tempUsableCards.Count);
 
             tempUsablesNumberAppearing[nRandNum]--;
@@ -949,6 +954,7 @@ public class CGame
 
     private void SetupUsableSAPoliticalCards()
     {
+        System.Random pCardPicker = new System.Random();
         GameData gameData = CStatsParser.LoadedGameData;
 
         List<PoliticalCardInfo> tempUsableCards = new List<PoliticalCardInfo>();
@@ -965,7 +971,6 @@ public class CGame
 
         for (int i = 0; i < mnNumberOfEnemyCardsMilitaryPhase / 2; i++)
         {
-            System.Random pCardPicker = new System.Random();
             int nRandNum = pCardPicker.Next(tempUsableCards.Count);
 
             tempUsablesNumberAppearing[nRandNum]--;

@@ -256,10 +256,13 @@ public class CJobTests : CHostTest
 		ToMilitaryPhase();
 		Run("drag deckActionContainer01 rebelActionContainer01");
 		SetMilitaryCard("rebelActionContainer01", "G", 0, 0, 5);
+		SetMilitaryCard("regimeActionContainer01", "G", 8, 0, 0);
 		Game.CurrentFSASupport = 5;
 
+		// the cost leaves no support, and the damage after it ends the game no second time
 		Run("click showEndPhaseorConfirmButton", "wait 2", "show");
 		Assert.True(CUIManager.IsActiveScreen("EndingScreen"));
+		Assert.Equal(Data.EndingEffects[1].OutcomeChaos, Game.mnOutcomeChaos);
 		Assert.Equal(Data.Endings[1].Name, Text("titleLabel"));
 		Assert.Equal(Data.Endings[1].Text, Text("gameOverTextLabel"));
 		Assert.Equal((Data.Week + 1).ToString(), Text("weekAmountLabel"));

@@ -196,5 +196,17 @@ public class CRuleTests : CHostTest
 		Game.AddCombatStats("nofly", "regime", 0);
 		Run("click acceptButton");
 		Assert.DoesNotContain(Enumerable.Range(1, 4), i => Card<CMilitaryCard>("regimeActionContainer0" + i).mpCardInfo.Type == "A");
+
+		// more anti-air than the regime has aircraft
+		// the regime so far ahead that week 3 brings no peace event
+		Game.CurrentFSASupport = 80;
+		Game.CurrentSASupport = CGame.TotalSupport;
+		Run("click showEndPhaseorConfirmButton", "wait 7", "click showEndPhaseorConfirmButton", "click acceptButton",
+		    "click continueEventButton", "click showEndPhaseorConfirmButton", "wait 5", "click showEndPhaseorConfirmButton");
+		for (int i = 0; i < 3; i++)
+			Game.AddCombatStats("card", "player", 1);
+		Run("click acceptButton");
+		int nAircraft = Data.SAMilitaryCards.Where(c => c.Type == "A").Sum(c => c.NumberAppearing);
+		Assert.Equal(nAircraft, Enumerable.Range(1, 4).Count(i => Card<CMilitaryCard>("regimeActionContainer0" + i).mpCardInfo.Type == "A"));
 	}
 }
