@@ -1,5 +1,4 @@
 using PrecisionFramework.UI;
-using PrecisionFramework.Utils;
 using UnityEngine;
 
 

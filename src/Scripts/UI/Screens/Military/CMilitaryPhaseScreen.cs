@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PrecisionFramework;
 using PrecisionFramework.UI;
-using PrecisionFramework.UI.Overlays;
-using CSVFramework;
 
 
 public class CMilitaryPhaseScreen : CGameScreen
