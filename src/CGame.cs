@@ -991,8 +991,8 @@ public class CGame
     public void AddCombatStats(string sType, string sTarget, int nValue, string sFlux = "", bool deferSupport = false)
     {
         int addstuff;
-        string strTarget = mcTarget = "";
-        string strFlux = mcFlux = "";
+        mcTarget = "";
+        mcFlux = "";
 
         if (sFlux == "either")
         {
@@ -1060,7 +1060,7 @@ public class CGame
                     pFaction.mnBonusDefence += nValue;
                     break;
                 case "support":
-                    if (deferSupport != false)
+                    if (deferSupport)
                     {
                         mnEventSupport = nValue;
                         mlEventFaction.Add(pFaction);

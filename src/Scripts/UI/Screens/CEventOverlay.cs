@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class CEventOverlay : CGameScreen
 {
-    #region members (9) 
+    #region members
 
     // Pointer to the game singleton class.
     private CGame mpGame;
@@ -23,7 +23,7 @@ public class CEventOverlay : CGameScreen
 
     #endregion members 
 
-    #region functions (15) 
+    #region functions
 
     // Default constructor.
     public CEventOverlay()
@@ -230,10 +230,10 @@ public class CEventOverlay : CGameScreen
             "Background-Alpha"
         );
 
-        ((Component)io_Panel).GetComponent<UISprite>().alpha = 0.5f;
+        io_Panel.GetComponent<UISprite>().alpha = 0.5f;
         io_Panel.localScale = new Vector3(
-            (float)Screen.width,
-            (float)Screen.height,
+            Screen.width,
+            Screen.height,
             0.0f
         );
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CEndingScreen : CGameScreen
 {
-    #region members (12) 
+    #region members
 
     private GameEnding mCurrentEnding;
     private UIButton mpForward;
@@ -17,7 +17,7 @@ public class CEndingScreen : CGameScreen
 
     #endregion members 
 
-    #region functions (11) 
+    #region functions
 
     // Default constructor.
     public CEndingScreen()

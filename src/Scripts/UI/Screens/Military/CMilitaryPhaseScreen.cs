@@ -307,15 +307,15 @@ public class CMilitaryPhaseScreen : CGameScreen
 	private void MapPointers()
 	{
 		// Map the containers in the ActionPanel		
-		mpRebelActions[0] = GameObject.Find("rebelActionContainer01") as GameObject;
-		mpRebelActions[1] = GameObject.Find("rebelActionContainer02") as GameObject;
-		mpRebelActions[2] = GameObject.Find("rebelActionContainer03") as GameObject;
-		mpRebelActions[3] = GameObject.Find("rebelActionContainer04") as GameObject;
+		mpRebelActions[0] = GameObject.Find("rebelActionContainer01");
+		mpRebelActions[1] = GameObject.Find("rebelActionContainer02");
+		mpRebelActions[2] = GameObject.Find("rebelActionContainer03");
+		mpRebelActions[3] = GameObject.Find("rebelActionContainer04");
 
-		mpRegimeActions[0] = GameObject.Find("regimeActionContainer01") as GameObject;
-		mpRegimeActions[1] = GameObject.Find("regimeActionContainer02") as GameObject;
-		mpRegimeActions[2] = GameObject.Find("regimeActionContainer03") as GameObject;
-		mpRegimeActions[3] = GameObject.Find("regimeActionContainer04") as GameObject;
+		mpRegimeActions[0] = GameObject.Find("regimeActionContainer01");
+		mpRegimeActions[1] = GameObject.Find("regimeActionContainer02");
+		mpRegimeActions[2] = GameObject.Find("regimeActionContainer03");
+		mpRegimeActions[3] = GameObject.Find("regimeActionContainer04");
 
 		pShowActionsorEventLabel = GameObject.Find("showActionsorEventLabel").GetComponent<UILabel>();
 
@@ -334,62 +334,62 @@ public class CMilitaryPhaseScreen : CGameScreen
 
 		Transform tempRegimeAnim1Transform = Utilities.Search( GameObject.Find( "MPregimeAnim1" ).transform, "neutraliseAnimationSprite" );
 
-		mpRegimeNeutraliseAnimations[0] = ((Transform) tempRegimeAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeNeutraliseAnimations[0] = tempRegimeAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRegimeAnim1Transform = Utilities.Search( GameObject.Find( "MPregimeAnim1" ).transform, "attackAnimationSprite" );
-		mpRegimeAttackAnimations[0] = ((Transform) tempRegimeAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeAttackAnimations[0] = tempRegimeAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRegimeAnim1Transform = Utilities.Search( GameObject.Find( "MPregimeAnim1" ).transform, "resilienceAnimationSprite" );
-		mpRegimeResilienceAnimations[0] = ((Transform) tempRegimeAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeResilienceAnimations[0] = tempRegimeAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRegimeAnim2Transform = Utilities.Search( GameObject.Find( "MPregimeAnim2" ).transform, "neutraliseAnimationSprite" );
-		mpRegimeNeutraliseAnimations[1] = ((Transform) tempRegimeAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeNeutraliseAnimations[1] = tempRegimeAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
         tempRegimeAnim2Transform = Utilities.Search(GameObject.Find("MPregimeAnim2").transform, "attackAnimationSprite");
-		mpRegimeAttackAnimations[1] = ((Transform) tempRegimeAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeAttackAnimations[1] = tempRegimeAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
         tempRegimeAnim2Transform = Utilities.Search(GameObject.Find("MPregimeAnim2").transform, "resilienceAnimationSprite");
-		mpRegimeResilienceAnimations[1] = ((Transform) tempRegimeAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeResilienceAnimations[1] = tempRegimeAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRegimeAnim3Transform = Utilities.Search( GameObject.Find( "MPregimeAnim3" ).transform, "neutraliseAnimationSprite" );
-		mpRegimeNeutraliseAnimations[2] = ((Transform) tempRegimeAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeNeutraliseAnimations[2] = tempRegimeAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRegimeAnim3Transform = Utilities.Search( GameObject.Find( "MPregimeAnim3" ).transform, "attackAnimationSprite" );
-		mpRegimeAttackAnimations[2] = ((Transform) tempRegimeAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeAttackAnimations[2] = tempRegimeAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRegimeAnim3Transform = Utilities.Search( GameObject.Find( "MPregimeAnim3" ).transform, "resilienceAnimationSprite" );
-		mpRegimeResilienceAnimations[2] = ((Transform) tempRegimeAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeResilienceAnimations[2] = tempRegimeAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRegimeAnim4Transform = Utilities.Search( GameObject.Find( "MPregimeAnim4" ).transform, "neutraliseAnimationSprite" );
-		mpRegimeNeutraliseAnimations[3] = ((Transform) tempRegimeAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeNeutraliseAnimations[3] = tempRegimeAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
         tempRegimeAnim4Transform = Utilities.Search(GameObject.Find("MPregimeAnim4").transform, "attackAnimationSprite");
-		mpRegimeAttackAnimations[3] = ((Transform) tempRegimeAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeAttackAnimations[3] = tempRegimeAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
         tempRegimeAnim4Transform = Utilities.Search(GameObject.Find("MPregimeAnim4").transform, "resilienceAnimationSprite");
-		mpRegimeResilienceAnimations[3] = ((Transform) tempRegimeAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRegimeResilienceAnimations[3] = tempRegimeAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
 	
 		// REBEL ANIMATIONS ---------------------------
 
 		Transform tempRebelAnim1Transform = Utilities.Search( GameObject.Find( "MPrebelAnim1" ).transform, "neutraliseAnimationSprite" );
-        mpRebelNeutraliseAnimations[0] = ((Transform) tempRebelAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+        mpRebelNeutraliseAnimations[0] = tempRebelAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim1Transform = Utilities.Search( GameObject.Find( "MPrebelAnim1" ).transform, "attackAnimationSprite" );
-		mpRebelAttackAnimations[0] = ((Transform) tempRebelAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelAttackAnimations[0] = tempRebelAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim1Transform = Utilities.Search( GameObject.Find( "MPrebelAnim1" ).transform, "resilienceAnimationSprite" );
-		mpRebelResilienceAnimations[0] = ((Transform) tempRebelAnim1Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelResilienceAnimations[0] = tempRebelAnim1Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRebelAnim2Transform = Utilities.Search( GameObject.Find( "MPrebelAnim2" ).transform, "neutraliseAnimationSprite" );
-		mpRebelNeutraliseAnimations[1] = ((Transform) tempRebelAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelNeutraliseAnimations[1] = tempRebelAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim2Transform = Utilities.Search( GameObject.Find( "MPrebelAnim2" ).transform, "attackAnimationSprite" );
-		mpRebelAttackAnimations[1] = ((Transform) tempRebelAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelAttackAnimations[1] = tempRebelAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim2Transform = Utilities.Search( GameObject.Find( "MPrebelAnim2" ).transform, "resilienceAnimationSprite" );
-		mpRebelResilienceAnimations[1] = ((Transform) tempRebelAnim2Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelResilienceAnimations[1] = tempRebelAnim2Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRebelAnim3Transform = Utilities.Search( GameObject.Find( "MPrebelAnim3" ).transform, "neutraliseAnimationSprite" );
-		mpRebelNeutraliseAnimations[2] = ((Transform) tempRebelAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelNeutraliseAnimations[2] = tempRebelAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim3Transform = Utilities.Search( GameObject.Find( "MPrebelAnim3" ).transform, "attackAnimationSprite" );
-		mpRebelAttackAnimations[2] = ((Transform) tempRebelAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelAttackAnimations[2] = tempRebelAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim3Transform = Utilities.Search( GameObject.Find( "MPrebelAnim3" ).transform, "resilienceAnimationSprite" );
-		mpRebelResilienceAnimations[2] = ((Transform) tempRebelAnim3Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelResilienceAnimations[2] = tempRebelAnim3Transform.gameObject.GetComponent<UISpriteAnimation>();
 
 		Transform tempRebelAnim4Transform = Utilities.Search( GameObject.Find( "MPrebelAnim4" ).transform, "neutraliseAnimationSprite" );
-		mpRebelNeutraliseAnimations[3] = ((Transform) tempRebelAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelNeutraliseAnimations[3] = tempRebelAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim4Transform = Utilities.Search( GameObject.Find( "MPrebelAnim4" ).transform, "attackAnimationSprite" );
-		mpRebelAttackAnimations[3] = ((Transform) tempRebelAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelAttackAnimations[3] = tempRebelAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
 		tempRebelAnim4Transform = Utilities.Search( GameObject.Find( "MPrebelAnim4" ).transform, "resilienceAnimationSprite" );
-		mpRebelResilienceAnimations[3] = ((Transform) tempRebelAnim4Transform).gameObject.GetComponent<UISpriteAnimation>();
+		mpRebelResilienceAnimations[3] = tempRebelAnim4Transform.gameObject.GetComponent<UISpriteAnimation>();
 	
 		// ------------------------------------
 
@@ -419,7 +419,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 	private void DisableDragDropCards()
 	{
         // get all the gameObjects in the scene
-        UnityEngine.Object[] all_objects = GameObject.FindObjectsOfType( typeof( GameObject ) ) as GameObject[];
+        UnityEngine.Object[] all_objects = GameObject.FindObjectsOfType( typeof( GameObject ) );
         foreach (UnityEngine.Object game_object in all_objects)
         {
             GameObject gameObject = game_object as GameObject;
@@ -473,7 +473,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 	}
 
 	//------------------------------------	
-	//*NEW* -  Method to play the regime Neutralise animation - CS_DisplayResults.cs
+	// Method to play the regime Neutralise animation
 
 	public bool PlayRegimeNeutraliseAnimation( int index )
 	{
@@ -486,7 +486,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 		return false;
 	}
 	//------------------------------------	
-	//*NEW* -  Method to play the regime Attack animation - CS_DisplayResults.cs
+	// Method to play the regime Attack animation
 	public bool PlayRegimeAttackAnimation( int index )
 	{
 		if( ( index >= 0 ) && ( index < mpRegimeAttackAnimations.Length ) )
@@ -499,7 +499,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 	}
 	
 	//------------------------------------	
-	//*NEW* -  Method to play the regime Resilience animation - CS_DisplayResults.cs	
+	// Method to play the regime Resilience animation
 
 	public bool PlayRegimeResilienceAnimation( int index )
 	{
@@ -516,7 +516,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 	//-------------- REBEL ANIMATIONS
 
 	//------------------------------------	
-	//*NEW* -  Method to play the rebel Neutralise animation - CS_DisplayResults.cs
+	// Method to play the rebel Neutralise animation
 
 	public bool PlayRebelNeutraliseAnimation( int index )
 	{
@@ -529,7 +529,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 		return false;
 	}
 	//------------------------------------	
-	//*NEW* -  Method to play the rebel Attack animation - CS_DisplayResults.cs
+	// Method to play the rebel Attack animation
 	public bool PlayRebelAttackAnimation( int index )
 	{
 		if( ( index >= 0 ) && ( index < mpRebelAttackAnimations.Length ) )
@@ -542,7 +542,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 	}
 
 	//------------------------------------	
-	//*NEW* -  Method to play the rebel Resilience animation - CS_DisplayResults.cs	
+	// Method to play the rebel Resilience animation
 
 	public bool PlayRebelResilienceAnimation( int index )
 	{
@@ -580,7 +580,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 		
         if( mpRebelActions[ index ].transform.GetChildCount() > 0 )
 		{
-			return mpRebelActions[ index ].transform.GetChild(0).GetComponent<CMilitaryCard>() as CMilitaryCard;
+			return mpRebelActions[ index ].transform.GetChild(0).GetComponent<CMilitaryCard>();
 		}
 
 		return null;
@@ -595,7 +595,7 @@ public class CMilitaryPhaseScreen : CGameScreen
     
         if( mpRegimeActions[ index ].transform.GetChildCount() > 0 )
 		{
-			return mpRegimeActions[ index ].transform.GetChild(0).GetComponent<CMilitaryCard>() as CMilitaryCard;
+			return mpRegimeActions[ index ].transform.GetChild(0).GetComponent<CMilitaryCard>();
 		}
 		
 		return null;
@@ -608,7 +608,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 
 	private void UpdateCasualities ( int nCasualties )
 	{
-		UILabel casualtiesAmountLabel = GameObject.Find("casualtiesAmountLabel").GetComponent<UILabel>() as UILabel;
+		UILabel casualtiesAmountLabel = GameObject.Find("casualtiesAmountLabel").GetComponent<UILabel>();
 		casualtiesAmountLabel.text = nCasualties.ToString();
 	}	
 	
@@ -616,8 +616,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 
 	private void UpdateWeek( int Week )
 	{
-		GameObject tempTimeLabel = GameObject.Find("weekAmountLabel");
-		UILabel timeValue = tempTimeLabel.GetComponent<UILabel>() as UILabel;
+		UILabel timeValue = GameObject.Find("weekAmountLabel").GetComponent<UILabel>();
 		timeValue.text = Week.ToString();
 	}
 
@@ -723,7 +722,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 			Vector3 supportMeterBottomVector3 = supportMeterBottomSprite.transform.localScale;
 			supportMeterBottomVector3.y = 132;
 			// Make sure the meter does not go beneath the base graphics, ensuring that neither meter ever shows zero support
-			supportMeterBottomVector3.y *= (float)mpGame.CurrentFSASupport / (float)CGame.TotalSupport * 0.845f + 0.045f;           
+			supportMeterBottomVector3.y *= (float)mpGame.CurrentFSASupport / CGame.TotalSupport * 0.845f + 0.045f;           
 			supportMeterBottomSprite.transform.localScale = supportMeterBottomVector3;
 
 			GameObject supportMeterTop = GameObject.Find( "supportMeterTop" );
@@ -732,7 +731,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 			Vector3 supportMeterTopVector3 = supportMeterTopSprite.transform.localScale;
 			supportMeterTopVector3.y = 128;
 			// Make sure the meter does not go beneath the base graphics, ensuring that neither meter ever shows zero support
-			supportMeterTopVector3.y *= (float)mpGame.CurrentSASupport / (float)CGame.TotalSupport * 0.875f + 0.035f;
+			supportMeterTopVector3.y *= (float)mpGame.CurrentSASupport / CGame.TotalSupport * 0.875f + 0.035f;
 			supportMeterTopSprite.transform.localScale = supportMeterTopVector3;
 	}
 
@@ -753,7 +752,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 
 			smallMilitaryActionRebel.transform.localScale = Vector3.one;
 
-			CMilitaryCard militaryCardScript = smallMilitaryActionRebel.AddComponent< CMilitaryCard >() as CMilitaryCard;
+			CMilitaryCard militaryCardScript = smallMilitaryActionRebel.AddComponent< CMilitaryCard >();
 			// Initialise this with CMilitaryCard
 			// Pass in the niCardInfo and all the boosts that the Rebels have
 			// current
@@ -774,7 +773,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 			smallMilitaryActionRegime.transform.localScale = Vector3.one;
 			smallMilitaryActionRegime.transform.position = GameObject.Find( "regimeActionContainer0" + ( index ) ).transform.position;
 
-			CMilitaryCard militaryCardScript = smallMilitaryActionRegime.AddComponent< CMilitaryCard >() as CMilitaryCard;
+			CMilitaryCard militaryCardScript = smallMilitaryActionRegime.AddComponent< CMilitaryCard >();
 			// Initialise this with CMilitaryCard
 			// Pass in the niCardInfo and all boosts that the Regime has 'currently'
 			militaryCardScript.Initialise( raSAMilitaryCards[ index - 1 ], mpGame.mpRegime.mnBonusAttack, mpGame.mpRegime.mnBonusDefence, mpGame.mpRegime.mnBonusCost ); 

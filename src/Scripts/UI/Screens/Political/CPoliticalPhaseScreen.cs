@@ -324,7 +324,7 @@ public class CPoliticalPhaseScreen : CGameScreen
     
     private void DisableDragDropCards()
     {
-        Object[] gos = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        Object[] gos = GameObject.FindObjectsOfType(typeof(GameObject));
         foreach (GameObject go in gos)
         {
             if (go.name.Equals("smallPoliticalActionRebel(Clone)"))
@@ -538,12 +538,12 @@ public class CPoliticalPhaseScreen : CGameScreen
     {
         Vector3 supportBot = GameObject.Find("supportMeterBottom").GetComponent<UISprite>().transform.localScale;
         supportBot.y = 132;
-        supportBot.y *= (float)mpGame.CurrentFSASupport / (float)CGame.TotalSupport * 0.845f + 0.045f;
+        supportBot.y *= (float)mpGame.CurrentFSASupport / CGame.TotalSupport * 0.845f + 0.045f;
         GameObject.Find("supportMeterBottom").GetComponent<UISprite>().transform.localScale = supportBot;
 
         Vector3 supportTop = GameObject.Find("supportMeterTop").GetComponent<UISprite>().transform.localScale;
         supportTop.y = 128;
-        supportTop.y *= (float)mpGame.CurrentSASupport / (float)CGame.TotalSupport * 0.875f + 0.035f;
+        supportTop.y *= (float)mpGame.CurrentSASupport / CGame.TotalSupport * 0.875f + 0.035f;
         GameObject.Find("supportMeterTop").GetComponent<UISprite>().transform.localScale = supportTop;
     }
 
@@ -563,7 +563,7 @@ public class CPoliticalPhaseScreen : CGameScreen
             Vector3 v = infoLabel.transform.localPosition;
             v.z = 0.0f;
             infoLabel.transform.localPosition = v;
-            infoLabel.transform.localScale = new Vector3(1, 1, 1);
+            infoLabel.transform.localScale = Vector3.one;
 
             CPoliticalCard card = infoLabel.AddComponent<CPoliticalCard>();
             card.Initialise(raFSAPoliticalCards[i - 1]);
@@ -582,7 +582,7 @@ public class CPoliticalPhaseScreen : CGameScreen
         {
             GameObject infoLabel = (GameObject)Instantiate(mpCard);
             infoLabel.transform.parent = GameObject.Find("regimeActionContainer0" + i).transform;
-            infoLabel.transform.localScale = new Vector3(1, 1, 1);
+            infoLabel.transform.localScale = Vector3.one;
             infoLabel.transform.position = GameObject.Find("regimeActionContainer0" + i).transform.position;
 
             CPoliticalCard card = infoLabel.AddComponent<CPoliticalCard>();
