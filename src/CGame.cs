@@ -990,25 +990,25 @@ public class CGame
 
     public void AddCombatStats(string sType, string sTarget, int nValue, string sFlux = "", bool deferSupport = false)
     {
-        int addstuff;
+        int nSign;
         mcTarget = "";
         mcFlux = "";
 
         if (sFlux == "either")
         {
-            addstuff = (UnityEngine.Random.value > 0.5f) ? 1 : -1;
+            nSign = (UnityEngine.Random.value > 0.5f) ? 1 : -1;
         }
         else if (sFlux == "-")
-            addstuff = -1;
+            nSign = -1;
         else
-            addstuff = 1;
+            nSign = 1;
 
-        if (addstuff > 0)
+        if (nSign > 0)
             mcFlux = "Gained";
         else
             mcFlux = "Lost";
 
-        nValue *= addstuff;
+        nValue *= nSign;
 
         List<CFaction> lstTargeted = new List<CFaction>();
 

@@ -89,14 +89,14 @@ public class CEventOverlay : CGameScreen
     public override void OnPress()
     {
         // Get a ray from the current camera.
-        Ray temp = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
+        Ray ray = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
         // Initialise a holder for a potential hit.
-        RaycastHit tempHit;
+        RaycastHit hit;
 
         // Determine if the ray has hit an object, if so get that object.
-        if (Physics.Raycast(temp, out tempHit))
+        if (Physics.Raycast(ray, out hit))
         {
-            switch (tempHit.collider.gameObject.name)
+            switch (hit.collider.gameObject.name)
             {
                 case "buttonName":
                     break;
@@ -110,14 +110,14 @@ public class CEventOverlay : CGameScreen
     public void OnButtonPress()
     {
         // Get a ray from the current camera.
-        Ray temp = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
+        Ray ray = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
         // Initialise a holder for a potential hit.
-        RaycastHit tempHit;
+        RaycastHit hit;
 
         // Determine if the ray has hit an object, if so get that object.
-        if (Physics.Raycast(temp, out tempHit))
+        if (Physics.Raycast(ray, out hit))
         {
-            switch (tempHit.collider.gameObject.name)
+            switch (hit.collider.gameObject.name)
             {
                 case "acceptButton":
                     CUIManager.HideOverlay("EventOverlay");
@@ -180,7 +180,7 @@ public class CEventOverlay : CGameScreen
     private void MapPointers()
     {
         // Get the root of the overlay.
-        Transform io_Panel = transform.FindChild(
+        Transform panel = transform.FindChild(
             "UI Panel"
         ).FindChild(
             "Anchor - Center"
@@ -188,41 +188,41 @@ public class CEventOverlay : CGameScreen
 
 
         // Get the buttons.
-        mpAcceptButton = io_Panel.FindChild(
+        mpAcceptButton = panel.FindChild(
            "acceptButton"
         ).gameObject;
-        mpRejectButton = io_Panel.FindChild(
+        mpRejectButton = panel.FindChild(
            "rejectButton"
         ).gameObject;
-        mpContinueButton = io_Panel.FindChild(
+        mpContinueButton = panel.FindChild(
             "continueEventButton"
         ).gameObject;
 
 
        
         // Get the event panel.
-        io_Panel = io_Panel.FindChild(
+        panel = panel.FindChild(
             "event"
         );
 
         // Get the event labels.
-        mpEventTitle = io_Panel.FindChild(
+        mpEventTitle = panel.FindChild(
             "eventName"
         ).gameObject.GetComponent<UILabel>();
 
-        mpEventImage = io_Panel.FindChild(
+        mpEventImage = panel.FindChild(
            "eventImage"
         ).gameObject.GetComponent<UISprite>();
 
-        mpEventDescription = io_Panel.FindChild(
+        mpEventDescription = panel.FindChild(
            "eventText"
         ).gameObject.GetComponent<UILabel>();
 
-        mpEventSummary = io_Panel.FindChild(
+        mpEventSummary = panel.FindChild(
             "eventSummary"
         ).gameObject.GetComponent<UILabel>();
 
-        io_Panel = transform.FindChild(
+        panel = transform.FindChild(
             "Background"
         ).FindChild(
             "Anchor - Center"
@@ -230,8 +230,8 @@ public class CEventOverlay : CGameScreen
             "Background-Alpha"
         );
 
-        io_Panel.GetComponent<UISprite>().alpha = 0.5f;
-        io_Panel.localScale = new Vector3(
+        panel.GetComponent<UISprite>().alpha = 0.5f;
+        panel.localScale = new Vector3(
             Screen.width,
             Screen.height,
             0.0f
@@ -267,23 +267,23 @@ public class CEventOverlay : CGameScreen
             mpContinueButton.SetActiveRecursively(true);
         }
 
-        string temp = pEvent.Text;
-        temp = temp.Replace("%Qualifier", mpGame.mcFlux);
-        temp = temp.Replace("%Target", mpGame.mcTarget);
+        string text = pEvent.Text;
+        text = text.Replace("%Qualifier", mpGame.mcFlux);
+        text = text.Replace("%Target", mpGame.mcTarget);
 
-        temp = temp.Replace("%qualifier", mpGame.mcFlux);
-        temp = temp.Replace("%target", mpGame.mcTarget);
+        text = text.Replace("%qualifier", mpGame.mcFlux);
+        text = text.Replace("%target", mpGame.mcTarget);
 
-        mpEventDescription.text = temp;
+        mpEventDescription.text = text;
 
-        temp = pEvent.SummaryText;
-        temp = temp.Replace("%Qualifier", mpGame.mcFlux);
-        temp = temp.Replace("%Target", mpGame.mcTarget);
+        text = pEvent.SummaryText;
+        text = text.Replace("%Qualifier", mpGame.mcFlux);
+        text = text.Replace("%Target", mpGame.mcTarget);
 
-        temp = temp.Replace("%qualifier", mpGame.mcFlux);
-        temp = temp.Replace("%target", mpGame.mcTarget);
+        text = text.Replace("%qualifier", mpGame.mcFlux);
+        text = text.Replace("%target", mpGame.mcTarget);
 
-        mpEventSummary.text = temp;
+        mpEventSummary.text = text;
 
 
 

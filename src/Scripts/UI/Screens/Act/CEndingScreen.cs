@@ -32,11 +32,11 @@ public class CEndingScreen : CGameScreen
     /// </summary>
     public void Awake()
     {
-        Transform io_Panel = transform.FindChild(
+        Transform panel = transform.FindChild(
             "UI Panel"
         );
 
-        mpImage = io_Panel.FindChild(
+        mpImage = panel.FindChild(
             "Anchor - Center"
         ).FindChild(
             "gameOverPanel"
@@ -44,7 +44,7 @@ public class CEndingScreen : CGameScreen
             0
         ).gameObject.GetComponent<UISprite>();
 
-        mpText = io_Panel.FindChild(
+        mpText = panel.FindChild(
             "Anchor - Bottom"
         ).FindChild(
             "gameOverTextPanel"
@@ -52,19 +52,19 @@ public class CEndingScreen : CGameScreen
             "gameOverTextLabel"
         ).gameObject.GetComponent<UILabel>();
 
-        mpTitle = io_Panel.FindChild(
+        mpTitle = panel.FindChild(
             "Anchor - Top"
         ).FindChild(
             "titleLabel"
         ).gameObject.GetComponent<UILabel>();
 
-        mpForward = io_Panel.FindChild(
+        mpForward = panel.FindChild(
             "Anchor - Right"
         ).FindChild(
             "scrollForwardEndingButton"
         ).gameObject.GetComponent<UIButton>();
 
-        mpCasualties = io_Panel.FindChild(
+        mpCasualties = panel.FindChild(
             "Anchor - Top Right"
         ).FindChild(
             "weekAndCasualties"
@@ -73,7 +73,7 @@ public class CEndingScreen : CGameScreen
         ).gameObject.GetComponent<UILabel>(
         );
 
-        mpWeek = io_Panel.FindChild(
+        mpWeek = panel.FindChild(
             "Anchor - Top Right"
         ).FindChild(
             "weekAndCasualties"
@@ -151,14 +151,14 @@ public class CEndingScreen : CGameScreen
     public void OnButtonPress()
     {
         // Get a ray from the current camera.
-        Ray temp = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
+        Ray ray = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
         // Initialise a holder for a potential hit.
-        RaycastHit tempHit;
+        RaycastHit hit;
 
         // Determine if the ray has hit an object, if so get that object.
-        if (Physics.Raycast(temp, out tempHit))
+        if (Physics.Raycast(ray, out hit))
         {
-            switch (tempHit.collider.gameObject.name)
+            switch (hit.collider.gameObject.name)
             {
                 case "scrollForwardEndingButton":
                     mpGame.GameState = EGameState.EOutcomePhase;

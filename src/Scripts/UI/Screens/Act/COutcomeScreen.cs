@@ -24,30 +24,30 @@ public class COutcomeScreen : CGameScreen
      */
     public void Awake()
     {
-        Transform leftTransform = this.transform.FindChild("UI Panel");
-        this.mpImage = leftTransform.FindChild("Anchor - Center")
+        Transform panel = this.transform.FindChild("UI Panel");
+        this.mpImage = panel.FindChild("Anchor - Center")
                                     .FindChild("outcomePanel")
                                     .GetChild(0)
                                     .gameObject.GetComponent<UISprite>();
-        this.mpTitle = leftTransform.FindChild("Anchor - Top")
+        this.mpTitle = panel.FindChild("Anchor - Top")
                                     .FindChild("titleLabel")
                                     .gameObject.GetComponent<UILabel>();
-        this.mpForward = leftTransform.FindChild("Anchor - Right")
+        this.mpForward = panel.FindChild("Anchor - Right")
                                       .GetChild(0)
                                       .gameObject.GetComponent<UIButton>();
-        this.mpBack = leftTransform.FindChild("Anchor - Left")
+        this.mpBack = panel.FindChild("Anchor - Left")
                                    .GetChild(0)
                                    .gameObject.GetComponent<UIButton>();
 
-        leftTransform = leftTransform.FindChild("Anchor - Bottom");
-        this.mpAccept = leftTransform.FindChild("exitButtonPanel")
+        panel = panel.FindChild("Anchor - Bottom");
+        this.mpAccept = panel.FindChild("exitButtonPanel")
                                      .GetChild(0)
                                      .gameObject.GetComponent<UIButton>();
 
-        leftTransform = leftTransform.FindChild("outcomeTextPanel");
-        this.mpText = leftTransform.FindChild("outcomeTextLabel")
+        panel = panel.FindChild("outcomeTextPanel");
+        this.mpText = panel.FindChild("outcomeTextLabel")
                                    .gameObject.GetComponent<UILabel>();
-        this.mpPanel = leftTransform.FindChild("outcomeTextBG")
+        this.mpPanel = panel.FindChild("outcomeTextBG")
                                     .gameObject.GetComponent<UISprite>();
     }
     

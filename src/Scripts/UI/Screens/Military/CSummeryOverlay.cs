@@ -164,13 +164,13 @@ public class CSummeryOverlay : CGameScreen
 	 */
 	private void MapPointers()
 	{
-        Transform temp = this.transform.FindChild("UI Panel").FindChild("Anchor - Center");
-        mpAcceptButton = temp.FindChild("acceptButton").gameObject.GetComponent<UIButton>();
-        temp = temp.FindChild("summary");
-        mpSupportDelta = temp.FindChild("changeSupportAmountLabel").gameObject.GetComponent<UILabel>();
-        mpSupportTotal = temp.FindChild("totalSupportAmountLabel").gameObject.GetComponent<UILabel>();
-        mpCasualtiesDelta = temp.FindChild("changeCasualtiesAmountLabel").gameObject.GetComponent<UILabel>();
-        mpCasualtiesTotal = temp.FindChild("totalCasualtiesAmountLabel").gameObject.GetComponent<UILabel>();
+        Transform panel = this.transform.FindChild("UI Panel").FindChild("Anchor - Center");
+        mpAcceptButton = panel.FindChild("acceptButton").gameObject.GetComponent<UIButton>();
+        panel = panel.FindChild("summary");
+        mpSupportDelta = panel.FindChild("changeSupportAmountLabel").gameObject.GetComponent<UILabel>();
+        mpSupportTotal = panel.FindChild("totalSupportAmountLabel").gameObject.GetComponent<UILabel>();
+        mpCasualtiesDelta = panel.FindChild("changeCasualtiesAmountLabel").gameObject.GetComponent<UILabel>();
+        mpCasualtiesTotal = panel.FindChild("totalCasualtiesAmountLabel").gameObject.GetComponent<UILabel>();
 
         // Resize Background Black Alpha
         Transform alpha = this.transform.FindChild("Background")

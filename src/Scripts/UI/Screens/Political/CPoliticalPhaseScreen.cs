@@ -203,8 +203,8 @@ public class CPoliticalPhaseScreen : CGameScreen
 				{
 					//goto show summary screen.
 					CUIManager.ShowOverlay("SummaryOverlay");
-					GameObject mpOverlay = GameObject.Find(hit.collider.gameObject.name);
-					mpOverlay.active = false;
+					GameObject endPhaseButton = GameObject.Find(hit.collider.gameObject.name);
+					endPhaseButton.active = false;
 				}
 				break;
 			}
@@ -462,8 +462,8 @@ public class CPoliticalPhaseScreen : CGameScreen
 	 */
 	private void UpdateCasualities(int Casualties)
 	{
-        UILabel casulties = GameObject.Find("casualtiesAmountLabel").GetComponent<UILabel>();
-        casulties.text = Casualties.ToString();
+        UILabel casualties = GameObject.Find("casualtiesAmountLabel").GetComponent<UILabel>();
+        casualties.text = Casualties.ToString();
 	}
 	
 	/**
@@ -554,18 +554,18 @@ public class CPoliticalPhaseScreen : CGameScreen
      */
     private void SpawnFSAPoliticalCards(ref List<PoliticalCardInfo> raFSAPoliticalCards)
     {
-        GameObject mpCard = Resources.Load("Components/smallPoliticalActionRebel") as GameObject;
+        GameObject cardPrefab = Resources.Load("Components/smallPoliticalActionRebel") as GameObject;
         for (int i = 1; i <= raFSAPoliticalCards.Count; i++)
         {
-            GameObject infoLabel = (GameObject)Instantiate(mpCard);
-            infoLabel.transform.parent = GameObject.Find("deckActionContainer0" + i).transform;
+            GameObject cardObject = (GameObject)Instantiate(cardPrefab);
+            cardObject.transform.parent = GameObject.Find("deckActionContainer0" + i).transform;
 
-            Vector3 v = infoLabel.transform.localPosition;
+            Vector3 v = cardObject.transform.localPosition;
             v.z = 0.0f;
-            infoLabel.transform.localPosition = v;
-            infoLabel.transform.localScale = Vector3.one;
+            cardObject.transform.localPosition = v;
+            cardObject.transform.localScale = Vector3.one;
 
-            CPoliticalCard card = infoLabel.AddComponent<CPoliticalCard>();
+            CPoliticalCard card = cardObject.AddComponent<CPoliticalCard>();
             card.Initialise(raFSAPoliticalCards[i - 1]);
         }
     }
@@ -577,15 +577,15 @@ public class CPoliticalPhaseScreen : CGameScreen
      */
     private void SpawnSAPoliticalCards(ref List<PoliticalCardInfo> raSAPoliticalCards)
     {
-        GameObject mpCard = Resources.Load("Components/smallPoliticalActionRegime") as GameObject;
+        GameObject cardPrefab = Resources.Load("Components/smallPoliticalActionRegime") as GameObject;
         for (int i = 1; i <= raSAPoliticalCards.Count; i++)
         {
-            GameObject infoLabel = (GameObject)Instantiate(mpCard);
-            infoLabel.transform.parent = GameObject.Find("regimeActionContainer0" + i).transform;
-            infoLabel.transform.localScale = Vector3.one;
-            infoLabel.transform.position = GameObject.Find("regimeActionContainer0" + i).transform.position;
+            GameObject cardObject = (GameObject)Instantiate(cardPrefab);
+            cardObject.transform.parent = GameObject.Find("regimeActionContainer0" + i).transform;
+            cardObject.transform.localScale = Vector3.one;
+            cardObject.transform.position = GameObject.Find("regimeActionContainer0" + i).transform.position;
 
-            CPoliticalCard card = infoLabel.AddComponent<CPoliticalCard>();
+            CPoliticalCard card = cardObject.AddComponent<CPoliticalCard>();
             card.Initialise(raSAPoliticalCards[i - 1]);
         }
     }

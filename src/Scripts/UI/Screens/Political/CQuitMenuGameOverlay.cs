@@ -174,9 +174,9 @@ public class CQuitMenuGameOverlay : CGameScreen
      */
     private void MapPointers()
     {
-        Transform temp = this.transform.FindChild("UI Panel").FindChild("Anchor - Center");
-        mpQuitGameLabel = temp.FindChild("quitGameText").gameObject.GetComponent<UILabel>();
-        mpQuitMenuLabel = temp.FindChild("quitMenuText").gameObject.GetComponent<UILabel>();
+        Transform panel = this.transform.FindChild("UI Panel").FindChild("Anchor - Center");
+        mpQuitGameLabel = panel.FindChild("quitGameText").gameObject.GetComponent<UILabel>();
+        mpQuitMenuLabel = panel.FindChild("quitMenuText").gameObject.GetComponent<UILabel>();
 
         // Resize Background Black Alpha
         Transform alpha = this.transform.FindChild("Background")
