@@ -8,9 +8,9 @@ using UnityEngine;
  */
 public class CTutorialHandler : MonoBehaviour
 {
-	private static readonly ushort mnPoliticalFightTutorial = 7;
+	public static readonly ushort PoliticalFightTutorial = 7;
 	private static readonly ushort mnFirstMilitaryTutorial = 9;
-	private static readonly ushort mnMilitaryFightTutorial = 14;
+	public static readonly ushort MilitaryFightTutorial = 14;
 
 	private bool mbTutorialActive = true;
 	private ushort mnCurrentTutorial = 0;
@@ -81,8 +81,8 @@ public class CTutorialHandler : MonoBehaviour
 			{
 			case "nextTutorialButton":
 				// the steps that wait for Fight, and those after a fight, have no next button
-				if(mnCurrentTutorial < mnPoliticalFightTutorial ||
-				   (mnCurrentTutorial >= mnFirstMilitaryTutorial && mnCurrentTutorial < mnMilitaryFightTutorial))
+				if(mnCurrentTutorial < PoliticalFightTutorial ||
+				   (mnCurrentTutorial >= mnFirstMilitaryTutorial && mnCurrentTutorial < MilitaryFightTutorial))
 				{
 					ActivateTutorial((ushort)(mnCurrentTutorial + 1));
 				}

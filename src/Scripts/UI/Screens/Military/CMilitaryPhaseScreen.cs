@@ -217,7 +217,7 @@ public class CMilitaryPhaseScreen : CGameScreen
 
 	public void OnButtonPress()
 	{
-		if( mpGame.TutorialHandler.TutorialActive == true && mpGame.TutorialHandler.CurrentTutorial < 14 )
+		if( mpGame.TutorialHandler.TutorialActive == true && mpGame.TutorialHandler.CurrentTutorial < CTutorialHandler.MilitaryFightTutorial )
 			return;
 
 		Ray ray = PrecisionFramework.UI.CUIManager.mpCamera.ScreenPointToRay( Input.mousePosition );

@@ -181,7 +181,7 @@ public class CPoliticalPhaseScreen : CGameScreen
      */
 	public void OnButtonPress()
 	{
-		if(mpGame.TutorialHandler.TutorialActive && mpGame.TutorialHandler.CurrentTutorial<7)
+		if(mpGame.TutorialHandler.TutorialActive && mpGame.TutorialHandler.CurrentTutorial<CTutorialHandler.PoliticalFightTutorial)
 		{
 			//do nothing
 			return;
